@@ -220,12 +220,15 @@ namespace RalriNo.Common.ApplicationServices
 
         protected static void CheckSerivceIsAvailableCompleted(object sender, IsAliveCompletedEventArgs e)
         {
+            // Result rethrows when the ping failed or was cancelled, so those count as down.
+            bool isAlive = e.Error == null && !e.Cancelled && e.Result;
+
             // Reads the field, not the property, so the previous state is seen without triggering
             // another check. Pending events are flushed only on a down-to-up transition.
-            if (_isServiceAvailable == false && e.Result == true)
+            if (_isServiceAvailable == false && isAlive == true)
                 ProcessPendingRequests();
 
-            IsServiceAvailable = e.Result;
+            IsServiceAvailable = isAlive;
         }
 
         protected static void LogCompleted(object sender, LogCompletedEventArgs e)
