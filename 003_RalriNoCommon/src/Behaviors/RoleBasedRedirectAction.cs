@@ -22,18 +22,19 @@ namespace RalriNo.Common.Behaviors
 
 			if (DesignTimeHelper.IsRuntime)
 			{
-				if (this.InvokeOnLoggedOut)
-				{
-					// Invoke the action again when the user logs out. This means the user may have navigated to the
-					// redirect page now and t'is time to redirect again.
-					WebContextBase.Current.Authentication.LoggedOut +=
-						delegate(object sender, AuthenticationEventArgs e)
+				// Invoke the action again when the user logs out, if InvokeOnLoggedOut is set. XAML sets the flag
+				// after this constructor, so it is read at log out. This means the user may have navigated to the
+				// redirect page now and t'is time to redirect again.
+				WebContextBase.Current.Authentication.LoggedOut +=
+					delegate(object sender, AuthenticationEventArgs e)
+					{
+						// The sender is passed only to satisfy the signature; Invoke ignores
+						// its parameter.
+						if (this.InvokeOnLoggedOut)
 						{
-							// The sender is passed only to satisfy the signature; Invoke ignores
-							// its parameter.
 							this.Invoke(sender);
-						};
-				}
+						}
+					};
 			}
 		}
 
