@@ -176,8 +176,13 @@ namespace RalriNo.Common.ApplicationServices
         protected static void ProcessPendingRequests()
         {
             // Entries are not removed here, only in the completion handlers, so a second run
-            // before those finish sends the same entries again.
-            foreach ( var logRequest in PendingRequests )
+            // before those finish sends the same entries again. Those handlers change the list on
+            // other threads, so a copy taken under its lock is walked.
+            EventLogRequest[] logRequests;
+            lock ( PendingRequests )
+                logRequests = PendingRequests.ToArray();
+
+            foreach ( var logRequest in logRequests )
             {
                 var proxy = new EventLoggerServiceClient();
                 
@@ -206,7 +211,8 @@ namespace RalriNo.Common.ApplicationServices
                 where ev.Id == id
                 select ev;
 
-            return query.SingleOrDefault();
+            lock ( PendingRequests )
+                return query.SingleOrDefault();
         }
 
         /// <summary>
@@ -246,13 +252,15 @@ namespace RalriNo.Common.ApplicationServices
                 EventDetailCode = detailCode,
                 EventSource     = source
             };
-            PendingRequests.Add( request );
+            lock ( PendingRequests )
+                PendingRequests.Add( request );
             return request;
         }
 
         private static void DequeueRequest( Guid id )
         {
-            PendingRequests.Remove( GetRequest( id ) );
+            lock ( PendingRequests )
+                PendingRequests.Remove( GetRequest( id ) );
         }
 
         #region Asynchronius methods

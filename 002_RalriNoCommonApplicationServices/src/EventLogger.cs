@@ -123,8 +123,13 @@ namespace RalriNo.Common.ApplicationServices
         {
             // Resends every queued event, including ones already in flight, so the service can
             // receive an event more than once. Error events go through LogError and all others
-            // through Log.
-            foreach (var request in PendingRequests)
+            // through Log. Completion handlers change the queue on other threads, so a copy taken
+            // under its lock is walked.
+            EventLogRequest[] requests;
+            lock (PendingRequests)
+                requests = PendingRequests.ToArray();
+
+            foreach (var request in requests)
             {
                 var svc = new EventLoggerServiceClient();
 
@@ -145,7 +150,8 @@ namespace RalriNo.Common.ApplicationServices
         {
             // Returns null when the Id was already removed. Ids are new Guids, so at most one
             // entry should match.
-            return PendingRequests.SingleOrDefault(ev => ev.Id == id);
+            lock (PendingRequests)
+                return PendingRequests.SingleOrDefault(ev => ev.Id == id);
         }
 
         private static EventLogRequest QueueRequest(Exception ex)
@@ -182,14 +188,16 @@ namespace RalriNo.Common.ApplicationServices
                                   EventSource = source
                               };
 
-            PendingRequests.Add(request);
+            lock (PendingRequests)
+                PendingRequests.Add(request);
 
             return request;
         }
 
         private static void DequeueRequest(Guid id)
         {
-            PendingRequests.Remove(GetRequest(id));
+            lock (PendingRequests)
+                PendingRequests.Remove(GetRequest(id));
         }
 
         protected internal static void CheckServiceIsAvailable()
