@@ -307,6 +307,10 @@ namespace RalriNo.Common.ApplicationServices
             // first.
             bool isAlive = e.Error == null && !e.Cancelled && e.Result;
 
+            // Every proxy serves one call, so it is released once the call completes. Abort,
+            // unlike Close, does not throw for a proxy whose call failed.
+            ( (EventLoggerServiceClient)sender ).Abort();
+
             // Service availability changed from last check
             if ( !_isServiceAvailable && isAlive )
                 ProcessPendingRequests();
@@ -324,6 +328,7 @@ namespace RalriNo.Common.ApplicationServices
 
             var logProxy = sender as EventLoggerServiceClient;
             logProxy.LogCompleted -= new EventHandler<LogCompletedEventArgs>( LogCompleted );
+            logProxy.Abort();
 
             // UserState holds the request Guid passed to the Async call.
             Guid id = new Guid( e.UserState.ToString() );
@@ -357,6 +362,7 @@ namespace RalriNo.Common.ApplicationServices
 
             var logProxy = sender as EventLoggerServiceClient;
             logProxy.LogErrorCompleted -= new EventHandler<AsyncCompletedEventArgs>( LogErrorCompleted );
+            logProxy.Abort();
 
             Guid id = new Guid( e.UserState.ToString() );
 
@@ -391,6 +397,7 @@ namespace RalriNo.Common.ApplicationServices
 
             var logProxy = sender as EventLoggerServiceClient;
             logProxy.DebugCompleted -= new EventHandler<AsyncCompletedEventArgs>( DebugCompleted );
+            logProxy.Abort();
 
             Guid id = new Guid( e.UserState.ToString() );
             

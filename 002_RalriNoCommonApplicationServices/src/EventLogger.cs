@@ -231,6 +231,10 @@ namespace RalriNo.Common.ApplicationServices
             // Result rethrows when the ping failed or was cancelled, so those count as down.
             bool isAlive = e.Error == null && !e.Cancelled && e.Result;
 
+            // Every client serves one call, so it is released once the call completes. Abort,
+            // unlike Close, does not throw for a client whose call failed.
+            ((EventLoggerServiceClient)sender).Abort();
+
             // Reads the field, not the property, so the previous state is seen without triggering
             // another check. Pending events are flushed only on a down-to-up transition.
             if (_isServiceAvailable == false && isAlive == true)
@@ -246,6 +250,7 @@ namespace RalriNo.Common.ApplicationServices
 
             var svc = sender as EventLoggerServiceClient;
             svc.LogCompleted -= LogCompleted;
+            svc.Abort();
             var requestId = new Guid(e.UserState.ToString());
 
             if (!e.Cancelled && e.Error == null)
@@ -274,6 +279,7 @@ namespace RalriNo.Common.ApplicationServices
 
             var svc = sender as EventLoggerServiceClient;
             svc.LogErrorCompleted -= LogErrorCompleted;
+            svc.Abort();
             var requestId = new Guid(e.UserState.ToString());
 
             if (!e.Cancelled && e.Error == null)
@@ -302,6 +308,7 @@ namespace RalriNo.Common.ApplicationServices
 
             var svc = sender as EventLoggerServiceClient;
             svc.DebugCompleted -= DebugCompleted;
+            svc.Abort();
             var requestId = new Guid(e.UserState.ToString());
 
             // Debug sends that fail or are cancelled stay queued silently.
