@@ -46,11 +46,16 @@ namespace RalriNo.Common.ApplicationServices
         internal static void RegisterDelegates( Action OnNetworkRestored, Action OnNetworkLost )
         {
             // Null delegates are skipped, so a caller can register for only one of the two events.
-            if ( OnNetworkLost != null )
-                _instance._networkLostActions.Add( OnNetworkLost );
+            // The lists are changed and walked under one lock, as the network events come on
+            // another thread.
+            lock ( _instance )
+            {
+                if ( OnNetworkLost != null )
+                    _instance._networkLostActions.Add( OnNetworkLost );
 
-            if ( OnNetworkRestored != null )
-                _instance._networkRestoredActions.Add( OnNetworkRestored );
+                if ( OnNetworkRestored != null )
+                    _instance._networkRestoredActions.Add( OnNetworkRestored );
+            }
         }
 
         /// <summary>
@@ -62,46 +67,52 @@ namespace RalriNo.Common.ApplicationServices
         {
             // List.Remove takes out only the first match, so a delegate registered twice stays
             // active after a single unregister.
-            if ( _instance._networkLostActions != null && _instance._networkLostActions.Contains( OnNetworkLost ) )
+            lock ( _instance )
             {
-                _instance._networkLostActions.Remove( OnNetworkLost );
-            }
+                if ( _instance._networkLostActions != null && _instance._networkLostActions.Contains( OnNetworkLost ) )
+                {
+                    _instance._networkLostActions.Remove( OnNetworkLost );
+                }
 
-            if ( _instance._networkRestoredActions != null && _instance._networkRestoredActions.Contains( OnNetworkRestored ) )
-            {
-                _instance._networkRestoredActions.Remove( OnNetworkRestored );
+                if ( _instance._networkRestoredActions != null && _instance._networkRestoredActions.Contains( OnNetworkRestored ) )
+                {
+                    _instance._networkRestoredActions.Remove( OnNetworkRestored );
+                }
             }
         }
 
         internal static void ForceNetworkCheck()
         {
-            var currentState = NetworkInterface.GetIsNetworkAvailable();
-
-            // network connection restored
-            if ( currentState && _instance._lastCheckResult.HasValue && !_instance._lastCheckResult.Value )
+            lock ( _instance )
             {
-                // ForEach throws if a callback registers or unregisters while the list is being
-                // walked.
-                _instance._networkRestoredActions.ForEach( a =>
-                {
-                    if ( a != null )
-                        a();
-                } );
-            }
+                var currentState = NetworkInterface.GetIsNetworkAvailable();
 
-            // network connection lost
-            else if ( !currentState && _instance._lastCheckResult.HasValue && _instance._lastCheckResult.Value )
-            {
-                _instance._networkLostActions.ForEach( a =>
+                // network connection restored
+                if ( currentState && _instance._lastCheckResult.HasValue && !_instance._lastCheckResult.Value )
                 {
-                    if ( a != null )
-                        a();
-                } );
-            }
+                    // Other threads wait on the lock, but ForEach still throws if a callback registers
+                    // or unregisters while the list is being walked.
+                    _instance._networkRestoredActions.ForEach( a =>
+                    {
+                        if ( a != null )
+                            a();
+                    } );
+                }
 
-            // Stored after the callbacks run, so a callback that calls ForceNetworkCheck again
-            // sees the old value and can fire the same list a second time.
-            _instance._lastCheckResult = currentState;
+                // network connection lost
+                else if ( !currentState && _instance._lastCheckResult.HasValue && _instance._lastCheckResult.Value )
+                {
+                    _instance._networkLostActions.ForEach( a =>
+                    {
+                        if ( a != null )
+                            a();
+                    } );
+                }
+
+                // Stored after the callbacks run, so a callback that calls ForceNetworkCheck again
+                // sees the old value and can fire the same list a second time.
+                _instance._lastCheckResult = currentState;
+            }
         }
          
         private void NetworkChange_NetworkAddressChanged( object sender, EventArgs e )
