@@ -19,14 +19,6 @@ namespace RalriNo.Common.Behaviors
 		public BaseRoleBasedBehavior()
 		{
 			this.AllowedRoles = new StringCollection();
-
-			// At design time no handlers are added, and IsInRole reports every role as held.
-			if (DesignTimeHelper.IsRuntime)
-			{
-				// The rule is evaluated again after every sign-in and sign-out.
-				WebContextBase.Current.Authentication.LoggedIn += this.UpdateAssociatedObject;
-				WebContextBase.Current.Authentication.LoggedOut += this.UpdateAssociatedObject;
-			}
 		}
 
 		/// <summary>
@@ -45,6 +37,15 @@ namespace RalriNo.Common.Behaviors
 		protected override void OnAttached()
 		{
 			base.OnAttached();
+
+			// At design time no handlers are added, and IsInRole reports every role as held.
+			if (DesignTimeHelper.IsRuntime)
+			{
+				// The rule is evaluated again after every sign-in and sign-out while attached.
+				WebContextBase.Current.Authentication.LoggedIn += this.UpdateAssociatedObject;
+				WebContextBase.Current.Authentication.LoggedOut += this.UpdateAssociatedObject;
+			}
+
 			// The first evaluation runs on attach with null event args, so subclasses must not
 			// depend on the args.
 			this.UpdateAssociatedObject(this, null);
@@ -59,6 +60,13 @@ namespace RalriNo.Common.Behaviors
 		protected override void OnDetaching()
 		{
 			base.OnDetaching();
+
+			// The global authentication service no longer holds a detached behavior.
+			if (DesignTimeHelper.IsRuntime)
+			{
+				WebContextBase.Current.Authentication.LoggedIn -= this.UpdateAssociatedObject;
+				WebContextBase.Current.Authentication.LoggedOut -= this.UpdateAssociatedObject;
+			}
 		}
 
 		/// <summary>

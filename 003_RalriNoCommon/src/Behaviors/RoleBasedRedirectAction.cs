@@ -19,22 +19,50 @@ namespace RalriNo.Common.Behaviors
 		public RoleBasedRedirectAction()
 		{
 			this.AllowedRoles = new List<string>();
+		}
+
+		/// <summary>
+		/// Called after the action is attached to an AssociatedObject.
+		/// </summary>
+		protected override void OnAttached()
+		{
+			base.OnAttached();
 
 			if (DesignTimeHelper.IsRuntime)
 			{
-				// Invoke the action again when the user logs out, if InvokeOnLoggedOut is set. XAML sets the flag
-				// after this constructor, so it is read at log out. This means the user may have navigated to the
+				// Invoke the action again when the user logs out, if InvokeOnLoggedOut is set. XAML may set the flag
+				// after the action is attached, so it is read at log out. This means the user may have navigated to the
 				// redirect page now and t'is time to redirect again.
-				WebContextBase.Current.Authentication.LoggedOut +=
-					delegate(object sender, AuthenticationEventArgs e)
-					{
-						// The sender is passed only to satisfy the signature; Invoke ignores
-						// its parameter.
-						if (this.InvokeOnLoggedOut)
-						{
-							this.Invoke(sender);
-						}
-					};
+				WebContextBase.Current.Authentication.LoggedOut += this.Authentication_LoggedOut;
+			}
+		}
+
+		/// <summary>
+		/// Called when the action is being detached from its AssociatedObject, but before it has actually occurred.
+		/// </summary>
+		protected override void OnDetaching()
+		{
+			base.OnDetaching();
+
+			// The global authentication service no longer holds a detached action.
+			if (DesignTimeHelper.IsRuntime)
+			{
+				WebContextBase.Current.Authentication.LoggedOut -= this.Authentication_LoggedOut;
+			}
+		}
+
+		/// <summary>
+		/// Called when the user logs out.
+		/// </summary>
+		/// <param name="sender">Event Sender.</param>
+		/// <param name="e">Authentication event args.</param>
+		private void Authentication_LoggedOut(object sender, AuthenticationEventArgs e)
+		{
+			// The sender is passed only to satisfy the signature; Invoke ignores
+			// its parameter.
+			if (this.InvokeOnLoggedOut)
+			{
+				this.Invoke(sender);
 			}
 		}
 
