@@ -25,6 +25,7 @@ namespace RalriNo.Common.Behaviors
         protected override void OnDetaching()
         {
             base.OnDetaching();
+            AssociatedObject.LayoutUpdated -= AssociatedObject_LayoutUpdated;
             AssociatedObject.SelectionChanged -= AssociatedObject_SelectionChanged;
             foreach (var row in AssociatedObject.ChildrenOfType<ListBoxItem>())
             {
@@ -44,16 +45,16 @@ namespace RalriNo.Common.Behaviors
                 var toggle = row.ChildOfType<ToggleButton>();
                 if (toggle != null)
                 {
-                    // The state is copied before the handlers are attached, so this initial sync
-                    // does not write back into the selection.
+                    // The state is copied while the handlers are off, so this sync does not write
+                    // back into the selection. Runs on every layout pass, so rows added or realized
+                    // later get their handlers too, each once.
+                    toggle.Checked -= ToggleButton_CheckChanged;
+                    toggle.Unchecked -= ToggleButton_CheckChanged;
                     toggle.IsChecked = row.IsSelected;
                     toggle.Checked += ToggleButton_CheckChanged;
                     toggle.Unchecked += ToggleButton_CheckChanged;
                 }
             }
-            // Runs only on the first layout pass, so handlers are attached once rather than on
-            // every layout.
-            AssociatedObject.LayoutUpdated -= AssociatedObject_LayoutUpdated;
         }
 
         private void AssociatedObject_SelectionChanged(object sender, SelectionChangedEventArgs e)
@@ -78,7 +79,8 @@ namespace RalriNo.Common.Behaviors
             foreach (var selectedItem in items)
             {
                 ListBoxItem row = AssociatedObject.ItemContainerGenerator.ContainerFromItem(selectedItem) as ListBoxItem;
-                var toggle = row.ChildOfType<ToggleButton>();
+                // A row with no container yet is synced when it is realized.
+                var toggle = row != null ? row.ChildOfType<ToggleButton>() : null;
                 if (toggle != null) toggle.IsChecked = isChecked;
             }
         }
