@@ -33,6 +33,11 @@ namespace RalriNo.Common.Controls
 		private Binding _selectedValueBinding = null;
 
 		/// <summary>
+		/// The caller's collection whose additions are copied into the internal item list
+		/// </summary>
+		private INotifyCollectionChanged _watchedItemSource = null;
+
+		/// <summary>
 		/// The null item content
 		/// </summary>
 		public static DependencyProperty NullValueContentProperty = DependencyProperty.Register("NullValueContent", typeof(object), typeof(ComboBoxEx), new PropertyMetadata(OnNullValueContentPropertyChanged)); 
@@ -267,11 +272,20 @@ namespace RalriNo.Common.Controls
 			var itemSourceCollection = this.ItemsSource as INotifyCollectionChanged;
 
 			// Changes to the caller's collection are watched so that additions can be copied into
-			// the internal list. The internal list is never watched.
-			if (itemSourceCollection != null && itemSourceCollection != this._internalItemList)
+			// the internal list. The internal list is never watched, nor a source that is shown as
+			// it is, and a source that is replaced is watched no more.
+			if (itemSourceCollection != this._internalItemList && this._watchedItemSource != null)
+			{
+				this._watchedItemSource.CollectionChanged -= this.o_CollectionChanged;
+				this._watchedItemSource = null;
+			}
+
+			if (itemSourceCollection != null && itemSourceCollection != this._internalItemList &&
+				this.IncludeNullItem && itemSourceList != null && !itemSourceList.Contains(null))
 			{
 				// Add our collection changed event handler
 				itemSourceCollection.CollectionChanged += this.o_CollectionChanged;
+				this._watchedItemSource = itemSourceCollection;
 			}
 
 			// Get the 2-way selected value binding (if assigned)
@@ -299,11 +313,15 @@ namespace RalriNo.Common.Controls
 				this._internalItemList.CollectionChanged -= this.o_CollectionChanged;
 			}
 
-			// Restore the selected item
-			this.SelectedItem = selectedItem;
+			// Restore the selected item, unless the base call has selected one, such as the item of a
+			// bound SelectedValue.
+			if (this.SelectedItem == null)
+			{
+				this.SelectedItem = selectedItem;
+			}
 
 			// Select the default item if required
-			if (selectedItem == null)
+			if (this.SelectedItem == null)
 			{
 				// With nothing selected, index 0 is chosen, which is the blank entry whenever one
 				// was inserted.
