@@ -271,7 +271,7 @@ namespace RalriNo.Common.ApplicationServices
         protected internal static void CheckServiceIsAvailable()
         {
             var service = new EventLoggerServiceClient();
-            service.IsAliveCompleted += new EventHandler<IsAliveCompletedEventArgs>( CheckSerivceIsAvailableCompleted );
+            service.IsAliveCompleted += new EventHandler<IsAliveCompletedEventArgs>( CheckServiceIsAvailableCompleted );
             service.IsAliveAsync();
         }
 
@@ -301,7 +301,7 @@ namespace RalriNo.Common.ApplicationServices
 
         #region CheckServiceIs...
 
-        protected static void CheckSerivceIsAvailableCompleted( object sender, IsAliveCompletedEventArgs e )
+        protected static void CheckServiceIsAvailableCompleted( object sender, IsAliveCompletedEventArgs e )
         {
             // Reading Result rethrows if there is an error, so Error and Cancelled are checked
             // first.

@@ -203,7 +203,7 @@ namespace RalriNo.Common.ApplicationServices
         protected internal static void CheckServiceIsAvailable()
         {
             var svc = new EventLoggerServiceClient();
-            svc.IsAliveCompleted += new EventHandler<IsAliveCompletedEventArgs>(CheckSerivceIsAvailableCompleted);
+            svc.IsAliveCompleted += new EventHandler<IsAliveCompletedEventArgs>(CheckServiceIsAvailableCompleted);
             svc.IsAliveAsync();
         }
 
@@ -226,7 +226,7 @@ namespace RalriNo.Common.ApplicationServices
 
         #region EventLoggerService Completed Event Handlers
 
-        protected static void CheckSerivceIsAvailableCompleted(object sender, IsAliveCompletedEventArgs e)
+        protected static void CheckServiceIsAvailableCompleted(object sender, IsAliveCompletedEventArgs e)
         {
             // Result rethrows when the ping failed or was cancelled, so those count as down.
             bool isAlive = e.Error == null && !e.Cancelled && e.Result;
