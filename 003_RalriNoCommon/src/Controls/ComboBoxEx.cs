@@ -276,7 +276,7 @@ namespace RalriNo.Common.Controls
 			// it is, and a source that is replaced is watched no more.
 			if (itemSourceCollection != this._internalItemList && this._watchedItemSource != null)
 			{
-				this._watchedItemSource.CollectionChanged -= this.o_CollectionChanged;
+				this._watchedItemSource.CollectionChanged -= this.ItemsSource_CollectionChanged;
 				this._watchedItemSource = null;
 			}
 
@@ -284,7 +284,7 @@ namespace RalriNo.Common.Controls
 				this.IncludeNullItem && itemSourceList != null && !itemSourceList.Contains(null))
 			{
 				// Add our collection changed event handler
-				itemSourceCollection.CollectionChanged += this.o_CollectionChanged;
+				itemSourceCollection.CollectionChanged += this.ItemsSource_CollectionChanged;
 				this._watchedItemSource = itemSourceCollection;
 			}
 
@@ -310,7 +310,7 @@ namespace RalriNo.Common.Controls
 				originalItemSource.ForEach(item => this._internalItemList.Add(item));
 				this._internalItemList.Insert(0, null);
 				this.ItemsSource = this._internalItemList;
-				this._internalItemList.CollectionChanged -= this.o_CollectionChanged;
+				this._internalItemList.CollectionChanged -= this.ItemsSource_CollectionChanged;
 			}
 
 			// Restore the selected item, unless the base call has selected one, such as the item of a
@@ -334,7 +334,7 @@ namespace RalriNo.Common.Controls
 		/// </summary>
 		/// <param name="sender">event sender.</param>
 		/// <param name="e">collection change event args.</param>
-		private void o_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
+		private void ItemsSource_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
 		{
 			switch (e.Action)
 			{
