@@ -46,19 +46,19 @@ namespace RalriNo.Common.Converters
 		/// Inverts a value or returns null.
 		/// </summary>
 		/// <param name="value">The value to check.</param>
-		/// <returns>Uverse value.</returns>
+		/// <returns>Inverse value.</returns>
 		private static bool? InvertValue(object value)
 		{
 			// Null or an empty string gives null rather than a boolean.
 			if (value != null && !string.IsNullOrEmpty(value.ToString()))
 			{
-				bool boleanValue;
+				bool booleanValue;
 
 				// Parsing works on the text form, so "True" and "false" are accepted regardless of
 				// case, while "1" or "yes" are not.
-				if (Boolean.TryParse(value.ToString(), out boleanValue))
+				if (Boolean.TryParse(value.ToString(), out booleanValue))
 				{
-					return !boleanValue;
+					return !booleanValue;
 				}
 				else
 				{
