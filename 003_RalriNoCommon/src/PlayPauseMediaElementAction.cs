@@ -35,8 +35,8 @@ namespace RalriNo.Common
 		/// <summary>
 		/// Invokes the trigger action.
 		/// </summary>
-		/// <param name="o">Not used.</param>
-		protected override void Invoke(object o)
+		/// <param name="parameter">Not used.</param>
+		protected override void Invoke(object parameter)
 		{
 			// TargetMediaElement must be set. In any state other than Playing, Paused or Stopped,
 			// such as Opening or Buffering, a click does nothing.
@@ -62,7 +62,7 @@ namespace RalriNo.Common
 		{
 			get
 			{
-				return (object)this.GetValue(PlayContentProperty);
+				return this.GetValue(PlayContentProperty);
 			}
 
 			set
@@ -91,7 +91,7 @@ namespace RalriNo.Common
 		{
 			get
 			{
-				return (object)this.GetValue(PauseContentProperty);
+				return this.GetValue(PauseContentProperty);
 			}
 
 			set
