@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Net.NetworkInformation;
 using RalriNo.Common.ApplicationServices.EventsProxy;
-using RalriNo.Common.ApplicationServices;
 using System.ComponentModel;
 
 namespace RalriNo.Common.ApplicationServices

@@ -2,7 +2,6 @@ using System;
 using System.Diagnostics;
 using System.Runtime.Serialization;
 using System.Text;
-using RalriNo.Common.ApplicationServices.EventsProxy;
 
 namespace RalriNo.Common.ApplicationServices.EventsProxy
 {

@@ -1,6 +1,5 @@
 using System;
 using System.ComponentModel;
-using RalriNo.Common.MVVM;
 
 /// <summary>
 ///  * Implements INotifyPropertyChanged.
